@@ -174,4 +174,15 @@ public class CheckPointTests
         Assert.Equal(40, s.Follower.DistanceFromObject);
         Assert.Equal(s.CheckPoint.CameraFollowSpeed, s.Follower.FollowSpeed);
     }
+
+    [Fact]
+    public void RevivalSetsTheFogModeFromModeThenFromRestoreMode()
+    {
+        s.CheckPoint.Mode = CheckPoint.FogMode.Exponential;
+        s.CheckPoint.RestoreMode = CheckPoint.FogMode.Linear;
+        s.CheckPoint.Revival();
+        Assert.Equal(UnityEngine.FogMode.Exponential, RenderSettings.fogMode);
+        ExampleScene.Play(Time.time + 0.5f);
+        Assert.Equal(UnityEngine.FogMode.Linear, RenderSettings.fogMode);
+    }
 }

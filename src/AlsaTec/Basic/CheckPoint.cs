@@ -373,7 +373,7 @@ namespace AlsaTec.Basic
         /// </summary>
         private void SetFog()
         {
-            switch (Mode)
+            switch (RestoreMode)
             {
 
                 case FogMode.Linear:
