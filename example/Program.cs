@@ -2,7 +2,6 @@
 // it, then plays frames and delivers the physics engine's OnTriggerEnter by SendMessage.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using AlsaTec.Animations;
 using AlsaTec.Basic;
 using AlsaTec.Camera;
