@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static List<(MonoBehaviour target, string method, float time)> Calls = new();
-        static List<(Object obj, float time)> Doomed = new();
+        internal static List<(Object obj, float time)> Doomed = new();
 
         // One frame: the clock, Start, Update, tweens, due Invoke calls, due Destroy calls
         public static void Step(float seconds)
@@ -55,8 +55,6 @@ namespace UnityEngine
         {
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, args);
         }
-
-        internal static void Destroy(Object obj, float t) => Doomed.Add((obj, Time.time + t));
     }
 
     public class Object
@@ -66,7 +64,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o != null && !o.destroyed;
 
-        public static void Destroy(Object obj, float t = 0) => Engine.Destroy(obj, t);
+        public static void Destroy(Object obj, float t = 0) => Engine.Doomed.Add((obj, Time.time + t));
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
