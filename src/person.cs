@@ -31,7 +31,9 @@ public class person : MonoBehaviour
 
     public void Up()
     {
-        // Tween length equals the delay before Down, so each move ends as the next one starts.
+        // Tween length equals the delay before Down, so each move ends as the next one starts;
+        // DOComplete ends one that has not, so the next takes its target from the end.
+        transform.DOComplete();
         transform.DOMoveY(transform.position.y + 1, Speed).SetEase(StartEase);
         // Cancelling a pending Down keeps only one Up/Down chain scheduled.
         CancelInvoke("Down");
@@ -40,6 +42,7 @@ public class person : MonoBehaviour
     }
     public void Down()
     {
+        transform.DOComplete();
         transform.DOMoveY(transform.position.y - 1, Speed).SetEase(EndEase);
         CancelInvoke("Up");
         Invoke("Up", Speed);

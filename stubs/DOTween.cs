@@ -24,6 +24,7 @@ namespace DG.Tweening
         internal float Duration;
         internal float Elapsed;
         internal Ease Ease;
+        internal object Target;
 
         public Tweener SetEase(Ease ease)
         {
@@ -69,13 +70,24 @@ namespace DG.Tweening
             return tween;
         }
 
+        // Ends the target's tweens at their end values
+        internal static void Complete(object target) => Tweens.RemoveAll(tween => tween.Target == target && tween.Step(tween.Duration));
+
         internal static void Step(float seconds) => Tweens.RemoveAll(tween => tween.Step(seconds));
     }
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform transform, Vector3 endValue, float duration) => DOTween.To(() => transform.position, v => transform.position = v, endValue, duration);
+        static Tweener On(Transform transform, Tweener tween)
+        {
+            tween.Target = transform;
+            return tween;
+        }
 
-        public static Tweener DOMoveY(this Transform transform, float endValue, float duration) => DOTween.To(() => transform.position.y, y => transform.position.y = y, endValue, duration);
+        public static void DOComplete(this Transform transform) => DOTween.Complete(transform);
+
+        public static Tweener DOMove(this Transform transform, Vector3 endValue, float duration) => On(transform, DOTween.To(() => transform.position, v => transform.position = v, endValue, duration));
+
+        public static Tweener DOMoveY(this Transform transform, float endValue, float duration) => On(transform, DOTween.To(() => transform.position.y, y => transform.position.y = y, endValue, duration));
     }
 }
