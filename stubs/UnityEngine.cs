@@ -307,11 +307,3 @@ namespace UnityEngine.UI
         public string text;
     }
 }
-
-namespace TMPro
-{
-    // Only so that `using TMPro;` resolves: a namespace reaches another assembly through a type
-    public class TextMeshPro
-    {
-    }
-}

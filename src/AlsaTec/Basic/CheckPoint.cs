@@ -1,9 +1,7 @@
-using AlsaTec.Basic;
 using AlsaTec.Animations;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.Events;
-using TMPro;
 
 using AlsaTec.Camera;
 namespace AlsaTec.Basic

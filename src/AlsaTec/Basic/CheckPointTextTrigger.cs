@@ -1,5 +1,4 @@
 using DG.Tweening;
-using AlsaTec.Basic;
 using UnityEngine;
 
 
