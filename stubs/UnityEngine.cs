@@ -85,7 +85,6 @@ namespace UnityEngine
         internal List<Component> Components = new();
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject(string name)
         {

@@ -134,8 +134,8 @@ namespace AlsaTec.Basic
 
                     // The audio time and percentage are copied at the moment of entry, so revival
                     // resumes from here and not from where the player later died.
-                    RevivalAudioTime = MainLine.start_audio.time + 0;
-                    RevivalPercentage = MainLine.mainObjects.Percentage + 0;
+                    RevivalAudioTime = MainLine.start_audio.time;
+                    RevivalPercentage = MainLine.mainObjects.Percentage;
                 }
 
                 //进行Text文本位置变动
@@ -240,7 +240,7 @@ namespace AlsaTec.Basic
             // tail from the checkpoint.
             for (int i = 0; i < Tails.Length; i++)
             {
-                Destroy(Tails[i].gameObject);
+                Destroy(Tails[i]);
 
             }
             MainLine.LineBody = null;
