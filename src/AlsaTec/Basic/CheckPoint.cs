@@ -73,9 +73,7 @@ namespace AlsaTec.Basic
         // S T A R T
         void Start()
         {
-            // The resting spot is offset diagonally from the text's placement; with TextAddPos 100
-            // and text at (10, y, 10), Pos becomes (-90, 0, 110), and Pos.y stays 0 since only x
-            // and z are set.
+            // The resting spot is offset diagonally from the text's placement; Pos.y stays 0.
             Pos.x = Text.transform.position.x - TextAddPos; Pos.z = Text.transform.position.z + TextAddPos;
             // The text starts fully transparent; CheckPointTextTrigger fades it in and SetColor
             // hides it again.
